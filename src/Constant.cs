@@ -154,4 +154,64 @@ namespace Zisui {
 		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
 		void MarkFullscreenWindow([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] int fFullscreen); 
 	}
+	
+	/// <summary>TaskbarList3オブジェクトを定義するためのインターフェースです</summary>
+	[System.Runtime.InteropServices.ComImportAttribute]
+	[System.Runtime.InteropServices.GuidAttribute("EA1AFB91-9E28-4B86-90E9-9E9F8A5EEFAF")]
+	[System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIUnknown)]
+	public interface ITaskbarList3 : ITaskbarList2 {
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		new void HrInit(); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		new void AddTab([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		new void DeleteTab([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		new void ActivateTab([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		new void SetActivateAlt([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		new void MarkFullscreenWindow([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] int fFullscreen); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		void SetProgressValue([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] ulong ullCompleted, [System.Runtime.InteropServices.In] ulong ullTotal); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+		void SetProgressState([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] TBPFLAG tbpFlags); 
+	}
+	
+	/// <summary>シェルの TaskbarList オブジェクトです</summary>
+	[System.Runtime.InteropServices.ComImportAttribute]
+	[System.Runtime.InteropServices.GuidAttribute("56FDF344-FD6D-11D0-958A-006097C9A090")]
+	[System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
+	public class TaskbarListClass : ITaskbarList3 {
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void HrInit(); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void AddTab([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void DeleteTab([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void ActivateTab([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void SetActivateAlt([System.Runtime.InteropServices.In] System.IntPtr hwnd); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void MarkFullscreenWindow([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] int fFullscreen); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void SetProgressValue([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] ulong ullCompleted, [System.Runtime.InteropServices.In] ulong ullTotal); 
+		
+		[System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall, MethodCodeType = System.Runtime.CompilerServices.MethodCodeType.Runtime)]
+		public virtual extern void SetProgressState([System.Runtime.InteropServices.In] System.IntPtr hwnd, [System.Runtime.InteropServices.In] TBPFLAG tbpFlags); 
+	}
 }

@@ -391,7 +391,7 @@ namespace Zisui
 					for (int x = 0; x < w; x++)
 					{
 						Color c;
-						if (cp.algorithm == ReductAlgorithm.Normal)
+						if (cp.algorithm == ReductAlgorithm.Nearest)
 						{
 							// Nearest neighbour, using integer scaling of the target coordinate.
 							c = bits.GetColor(x * ow / w, y * oh / h);
@@ -539,13 +539,13 @@ namespace Zisui
 				// to the unscaled paths.
 				if ((cp.redtype == ReductionType.Percent && cp.redvalue < 100) ||
 					(cp.redtype == ReductionType.Vertical && image_b.Height > cp.redvalue) ||
-					(cp.redtype == ReductionType.Horizontal && image_b.Width > cp.redvalue))
+					(cp.redtype == ReductionType.Horizon && image_b.Width > cp.redvalue))
 				{
 					/* 縮小をする */
 					double kj;
 					switch (cp.redtype)
 					{
-						case ReductionType.Horizontal:
+						case ReductionType.Horizon:
 							kj = (double)cp.redvalue / (double)image_b.Width;
 							break;
 						case ReductionType.Percent:
