@@ -176,7 +176,7 @@ namespace Zisui
 
 		byte GetAlphaBlend(int a, int v)
 		{
-			v = (v * a + 255) / 255 - a;
+			v = v * a / 255 + 255 - a;
 			if (v > 255)
 			{
 				v = 255;
@@ -243,7 +243,7 @@ namespace Zisui
 					{
 						uint v = ((uint*)bits)[(y * (row >> 2)) + x];
 						int alpha = (int)((v >> 24) & 0xff);
-						c = Color.FromArgb(GetAlphaBlend(alpha, (int)((v >> 16) & 0xff)), GetAlphaBlend(alpha, (int)((v >> 8) & 0xff)), (byte)((v) & 0xff));
+						c = Color.FromArgb(GetAlphaBlend(alpha, (int)((v >> 16) & 0xff)), GetAlphaBlend(alpha, (int)((v >> 8) & 0xff)), GetAlphaBlend(alpha, (int)((v) & 0xff)));
 						break;
 					}
 				default:
