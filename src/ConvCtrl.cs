@@ -180,13 +180,11 @@ namespace Zisui
                 int i = 1;
                 foreach (var f in fs) {
                     string ext = Path.GetExtension(f).ToLower();
-                    // The match is on the lower-cased extension, and "gif" has no dot, so .gif
-                    // files never match.
                     if(   ext == ".jpg"
                        || ext == ".jpeg"
                        || ext == ".bmp"
                        || ext == ".png"
-                       || ext == "gif"
+                       || ext == ".gif"
                        || ext == ".tiff"
                        || ext == ".tif"
                     )
