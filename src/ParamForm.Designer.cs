@@ -579,6 +579,7 @@ namespace Zisui
             resources.GetString("cmbFormat.Items10"),
             resources.GetString("cmbFormat.Items11")});
             this.cmbFormat.Name = "cmbFormat";
+            this.cmbFormat.SelectedIndexChanged += new System.EventHandler(this.OnFormatSelIndexChanged);
             // 
             // pictureBox1
             // 
