@@ -133,9 +133,27 @@ namespace Zisui
         }
 
 
+        /// <summary>
+        /// An image that needs no change is shown as it is; a file that cannot be read is reported
+        /// to the user. Either way the program goes on.
+        /// </summary>
         private void BeginCreatePreview(Object o)
         {
-            ((ZisuiImage)o).Convert(true);
+            ZisuiImage zi = (ZisuiImage)o;
+            try {
+                zi.Convert(true);
+            } catch (NoNeedConvertionException) {
+                this.BeginInvoke(new MethodInvoker(() => {
+                    pctPreview.Image = new Bitmap(zi.FilePath);
+                    tslblStatus.Text = Resources.str_Finish;
+                }));
+            } catch (ThreadAbortException) {
+                // NOP
+            } catch (Exception e) {
+                this.BeginInvoke(new MethodInvoker(() => {
+                    MessageBox.Show(e.Message, Resources.str_Information, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }));
+            }
         }
 
 
@@ -221,6 +239,8 @@ namespace Zisui
             // 
             // pctPreview
             // 
+            // Mono 6.8 leaves a double-buffered picture as large as its control undrawn; a border avoids it.
+            this.pctPreview.BorderStyle = BorderStyle.FixedSingle;
             this.pctPreview.Location = new Point(0, 0);
             this.pctPreview.Name = "pctPreview";
             this.pctPreview.Size = new Size(160, 160);
