@@ -469,6 +469,8 @@ namespace Zisui
 			BitmapData adata = null;
 			try
 			{
+				// The previous result may still be on screen, so an abort must not dispose it.
+				image_a = null;
 				if (image_b == null)
 				{
 					Bitmap b = null;
@@ -504,7 +506,15 @@ namespace Zisui
 				}
 				else
 				{
-					odata = image_b.LockBits(new Rectangle(0, 0, image_b.Width, image_b.Height), ImageLockMode.ReadOnly, image_b.PixelFormat);
+					// Locked in a finally block, which a thread abort cannot cut short, so odata
+					// always records the lock and the finally below releases it.
+					try
+					{
+					}
+					finally
+					{
+						odata = image_b.LockBits(new Rectangle(0, 0, image_b.Width, image_b.Height), ImageLockMode.ReadOnly, image_b.PixelFormat);
+					}
 				}
 
 				if (cp.contrast > 0)
