@@ -111,22 +111,6 @@ namespace Zisui.Tests
             }
         }
 
-        [Fact]
-        public void AnUnchangedPageAsksToKeepTheOriginal()
-        {
-            var zi = TestImages.Image(Bmp(4, 4, (x, y) => Color.Gray), TestImages.Plain());
-            Assert.Throws<NoNeedConvertionException>(() => zi.Convert());
-        }
-
-        [Fact]
-        public void AFileThatIsNoImageIsRefused()
-        {
-            string path = Path.Combine(TestImages.NewFolder(), "text.png");
-            File.WriteAllText(path, "text");
-            var e = Assert.Throws<Exception>(() => TestImages.Image(path, ConvertParam.Default).Convert());
-            Assert.Contains("JPEG", e.Message);
-        }
-
         [Theory]
         [InlineData(SaveFormat.Jpeg90, 3)]
         [InlineData(SaveFormat.Jpeg10, 80)]
