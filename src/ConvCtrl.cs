@@ -264,85 +264,90 @@ namespace Zisui
             DateTime tm = DateTime.Now;
 
 
-            Parallel.ForEach(lst, po, data => {
+            try {
+                Parallel.ForEach(lst, po, data => {
 
-                // total is incremented by several parallel bodies without synchronisation.
-                SetProgressVal(++total);
+                    // total is incremented by several parallel bodies without synchronisation.
+                    SetProgressVal(++total);
 
-                // 出力ファイルパスを作る
-                string fp  = data.path.Substring(cpod.org.Length);
-                string dst = cpod.dest + fp;
-                // With numbering, the file name becomes the five-digit per-directory number, e.g.
-                // num 7 gives "00007"; the relative folder is kept.
-                if (cpod.pm.number) {
-                    dst = Path.GetDirectoryName(dst)
-                        + Path.DirectorySeparatorChar
-                        + string.Format("{0:00000}", data.num)
-                        + Path.GetExtension(dst);
-                }
-                string outdir = Path.GetDirectoryName(dst);
-                string ext = "";
-                switch (cpod.pm.format) {
-                    case SaveFormat.Bmp:  ext = ".bmp"; break;
-                    case SaveFormat.Png:  ext = ".png"; break;
-                    case SaveFormat.Tiff: ext = ".tif"; break;
-                    default:              ext = ".jpg"; break;
-                }
-                // The extension is always replaced by the one for the chosen output format, e.g.
-                // "p.png" saved as Jpeg becomes "p.jpg".
-                dst = outdir + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(dst) + ext;
-                Directory.CreateDirectory(outdir);
+                    // 出力ファイルパスを作る
+                    string fp  = data.path.Substring(cpod.org.Length);
+                    string dst = cpod.dest + fp;
+                    // With numbering, the file name becomes the five-digit per-directory number, e.g.
+                    // num 7 gives "00007"; the relative folder is kept.
+                    if (cpod.pm.number) {
+                        dst = Path.GetDirectoryName(dst)
+                            + Path.DirectorySeparatorChar
+                            + string.Format("{0:00000}", data.num)
+                            + Path.GetExtension(dst);
+                    }
+                    string outdir = Path.GetDirectoryName(dst);
+                    string ext = "";
+                    switch (cpod.pm.format) {
+                        case SaveFormat.Bmp:  ext = ".bmp"; break;
+                        case SaveFormat.Png:  ext = ".png"; break;
+                        case SaveFormat.Tiff: ext = ".tif"; break;
+                        default:              ext = ".jpg"; break;
+                    }
+                    // The extension is always replaced by the one for the chosen output format, e.g.
+                    // "p.png" saved as Jpeg becomes "p.jpg".
+                    dst = outdir + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(dst) + ext;
+                    Directory.CreateDirectory(outdir);
                             
-                // 処理開始
-                TaskData td = null;
-                ZisuiImage zi = null;
-                try {
-                    td = AppendList(Resources.img_Prog, string.Empty);
-                    zi = new ZisuiImage();
-                    zi.ConvertParam = cpod.pm;
-                    zi.Tag = td;
-                    zi.StateChanged += OnZisuiStateChanged;
-                    zi.ProgressValueChanged += OnZisuiProgChanged;
-                    zi.SetImagePath(data.path);
-                    zi.Convert(false);
-                    zi.SaveImage(dst);
-                    if (cpod.pm.timestamp) {
-                        File.SetCreationTime(dst, tm);
-                        File.SetLastWriteTime(dst, tm);
-                        File.SetLastAccessTime(dst, tm);
-                    }
-                    OnZisuiStateChanged(zi, ConvertState.Finish);
-                } catch (NoNeedConvertionException) {
-
-                    // 補正の必要がない場合は拡張子だけをあわせて出力
-                    SaveFormat org = SaveFormat.Jpeg90;
-                    switch(Path.GetExtension(data.path).ToLower()) {
-                        case ".bmp":  org = SaveFormat.Bmp;  break;
-                        case ".png":  org = SaveFormat.Png;  break;
-                        case ".tif":
-                        case ".tiff": org = SaveFormat.Tiff; break;
-                    }
-                    if (org == cpod.pm.format || zi == null) {
-                        td.message = Path.GetFileName(data.path) + " : " + Resources.str_CopyFile;
-                        if (File.Exists(dst))
-                            File.Delete(dst);
-                        File.Copy(data.path, dst);
-                    }
-                    else {
+                    // 処理開始
+                    TaskData td = null;
+                    ZisuiImage zi = null;
+                    try {
+                        td = AppendList(Resources.img_Prog, string.Empty);
+                        zi = new ZisuiImage();
+                        zi.ConvertParam = cpod.pm;
+                        zi.Tag = td;
+                        zi.StateChanged += OnZisuiStateChanged;
+                        zi.ProgressValueChanged += OnZisuiProgChanged;
+                        zi.SetImagePath(data.path);
+                        zi.Convert(false);
                         zi.SaveImage(dst);
+                        if (cpod.pm.timestamp) {
+                            File.SetCreationTime(dst, tm);
+                            File.SetLastWriteTime(dst, tm);
+                            File.SetLastAccessTime(dst, tm);
+                        }
+                        OnZisuiStateChanged(zi, ConvertState.Finish);
+                    } catch (NoNeedConvertionException) {
+
+                        // 補正の必要がない場合は拡張子だけをあわせて出力
+                        SaveFormat org = SaveFormat.Jpeg90;
+                        switch(Path.GetExtension(data.path).ToLower()) {
+                            case ".bmp":  org = SaveFormat.Bmp;  break;
+                            case ".png":  org = SaveFormat.Png;  break;
+                            case ".tif":
+                            case ".tiff": org = SaveFormat.Tiff; break;
+                        }
+                        if (org == cpod.pm.format || zi == null) {
+                            td.message = Path.GetFileName(data.path) + " : " + Resources.str_CopyFile;
+                            if (File.Exists(dst))
+                                File.Delete(dst);
+                            File.Copy(data.path, dst);
+                        }
+                        else {
+                            zi.SaveImage(dst);
+                        }
+                        OnZisuiStateChanged(zi, ConvertState.Finish);
+                    } catch (ThreadAbortException) {
+                        // NOP
+                    } catch (Exception e) {
+                        if (td != null) {
+                            td.progress = -1;
+                            td.icon = Resources.img_Error;
+                            td.message = Path.GetFileName(data.path) + " : " + e.Message;
+                        }
                     }
-                    OnZisuiStateChanged(zi, ConvertState.Finish);
-                } catch (ThreadAbortException) {
-                    // NOP
-                } catch (Exception e) {
-                    if (td != null) {
-                        td.progress = -1;
-                        td.icon = Resources.img_Error;
-                        td.message = Path.GetFileName(data.path) + " : " + e.Message;
-                    }
-                }
-                lstTask.RefreshLine(td);
-            });
+                    lstTask.RefreshLine(td);
+                });
+            } catch (Exception e) when (e.InnerException is ThreadAbortException) {
+                // 中止: Mono wraps an abort that lands inside a loop body, which would otherwise end the program.
+                return;
+            }
 
             SetProgressVal(0);
             lstTask.Invalidate();

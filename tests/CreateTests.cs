@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -98,6 +100,46 @@ namespace Zisui.Tests
             {
                 Assert.Equal(ImageFormat.Png, resaved.RawFormat);
                 TestImages.Near(Color.Blue, resaved.GetPixel(20, 15), 8);
+            }
+        }
+
+        /// <summary>The test host keeps running after an unhandled exception on a thread, where the
+        /// program ends, so the cancel runs in a process of its own: this assembly's Main.</summary>
+        [Fact]
+        public void CancelStopsTheRunAndTheProgramGoesOn()
+        {
+            var start = new ProcessStartInfo(Process.GetCurrentProcess().MainModule.FileName,
+                "\"" + new Uri(typeof(CreateTests).Assembly.CodeBase).LocalPath + "\"") { UseShellExecute = false };
+            using (var child = Process.Start(start))
+            {
+                Assert.True(child.WaitForExit(60000));
+                Assert.Equal(0, child.ExitCode);
+            }
+        }
+
+        /// <summary>Starts a conversion through a MainForm and presses the cancel button while it runs.</summary>
+        static void Main()
+        {
+            string org = TestImages.NewFolder();
+            string dest = TestImages.NewFolder();
+            string page = TestImages.Save(Path.Combine(org, "p00.jpg"), 600, 800, (x, y) => Color.FromArgb(x % 256, y % 256, 128), ImageFormat.Jpeg);
+            for (int i = 1; i < 40; i++)
+                File.Copy(page, Path.Combine(org, "p" + i.ToString("00") + ".jpg"));
+            using (var main = new MainForm())
+            {
+                main.Show();
+                var param = main.OwnedForms.OfType<ParamForm>().Single();
+                param.Controls.Find("txtOrgFolder", true).Single().Text = org;
+                param.Controls.Find("txtDestFolder", true).Single().Text = dest;
+                ((Button)param.Controls.Find("btnCreate", true).Single()).PerformClick();
+                var conv = main.Controls.OfType<ConvCtrl>().Single();
+                TestImages.PumpUntil(() => conv.Controls.OfType<ProgressBar>().Single().Value > 0);
+
+                conv.Controls.OfType<Button>().Single().PerformClick();
+
+                Assert.True(param.Visible);
+                Assert.False(conv.Visible);
+                Assert.True(Directory.GetFiles(dest).Length < 40);
             }
         }
     }
