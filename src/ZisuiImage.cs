@@ -113,6 +113,10 @@ namespace Zisui
 			if (this.path != path)
 			{
 				// A new path drops the cached source, so the next Convert reloads the file.
+				if (image_b != null)
+				{
+					image_b.Dispose();
+				}
 				image_b = null;
 			}
 			this.path = path;
@@ -149,7 +153,7 @@ namespace Zisui
 
 		public unsafe ColorBits Sharpness(ColorBits bits)
 		{
-			StateChanged(this, ConvertState.Sharpness);
+			StateChanged?.Invoke(this, ConvertState.Sharpness);
 
 			// 変換後のビットマップを設計する
 			int h = bits.Height;
@@ -183,7 +187,7 @@ namespace Zisui
 				if ((y % 100 == 0) || (y == h - 1))
 				{
 					// Progress is reported in tenths of a percent, from 0 to 1000.
-					ProgressValueChanged(this, (y * 1000 / h));
+					ProgressValueChanged?.Invoke(this, (y * 1000 / h));
 				}
 				for (int x = 0; x < w; x++)
 				{
@@ -355,7 +359,7 @@ namespace Zisui
 
 		void ReduceAndContrast(ColorBits bits, Bitmap img)
 		{
-			StateChanged(this, ConvertState.Reduction);
+			StateChanged?.Invoke(this, ConvertState.Reduction);
 			BitmapData bmdata = null;
 			try
 			{
@@ -386,7 +390,7 @@ namespace Zisui
 					int p = (y * 1000 / h);
 					if (p % 100 == 0)
 					{
-						ProgressValueChanged(this, p);
+						ProgressValueChanged?.Invoke(this, p);
 					}
 					for (int x = 0; x < w; x++)
 					{
@@ -575,7 +579,7 @@ namespace Zisui
 				}
 				else if (contrast_table != null || cp.rotate != Rotate.R0)
 				{
-					StateChanged(this, ConvertState.Contrast);
+					StateChanged?.Invoke(this, ConvertState.Contrast);
 
 					image_a = CreateImage(image_b.Width, image_b.Height, abits.Grayscale);
 					adata = image_a.LockBits(new Rectangle(0, 0, image_a.Width, image_a.Height),
@@ -586,7 +590,7 @@ namespace Zisui
 						int p = (oy * 1000 / image_b.Height);
 						if (p % 100 == 0)
 						{
-							ProgressValueChanged(this, p);
+							ProgressValueChanged?.Invoke(this, p);
 						}
 						for (int ox = 0; ox < image_b.Width; ox++)
 						{
@@ -632,7 +636,7 @@ namespace Zisui
 					CompressJpeg();
 				}
 
-				StateChanged(this, ConvertState.Finish);
+				StateChanged?.Invoke(this, ConvertState.Finish);
 			}
 			catch (System.Threading.ThreadAbortException)
 			{
@@ -696,7 +700,7 @@ namespace Zisui
 			{
 				return;
 			}
-			StateChanged(this, ConvertState.CompressJpeg);
+			StateChanged?.Invoke(this, ConvertState.CompressJpeg);
 
 			EncoderParameters ep = new EncoderParameters(1);
 			EncoderParameter eq = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
@@ -716,8 +720,12 @@ namespace Zisui
 			MemoryStream ms = new MemoryStream();
 			image_a.Save(ms, ici, ep);
 
-			// 作成した画像を読み直し
-			image_a = (Bitmap)Image.FromStream(ms);
+			// 作成した画像を読み直し。ストリームは閉じるので、画素を新しいビットマップに写す
+			using (Image jpeg = Image.FromStream(ms))
+			{
+				image_a.Dispose();
+				image_a = new Bitmap(jpeg);
+			}
 			ms.Close();
 		}
 
@@ -757,7 +765,7 @@ namespace Zisui
 			path = Path.GetDirectoryName(path) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(path) + exp;
 			output = path;
 
-			StateChanged(this, ConvertState.Save);
+			StateChanged?.Invoke(this, ConvertState.Save);
 
 			if (image_a == null)
 			{
@@ -771,17 +779,22 @@ namespace Zisui
 				BitmapData bmdata = image_a.LockBits(new Rectangle(0, 0, image_a.Width, image_a.Height),
 				ImageLockMode.ReadOnly, image_a.PixelFormat);
 				int quality = GetJpegQuality(cp.format);
+				bool saved;
 				// The native encoder must match the process bitness, so a 32-bit or 64-bit DLL is
 				// chosen.
 				if (Environment.Is64BitProcess)
 				{
-					SaveAsJpeg64(path, quality, image_a.PixelFormat == PixelFormat.Format8bppIndexed, bmdata.Stride, bmdata.Width, bmdata.Height, bmdata.Scan0);
+					saved = SaveAsJpeg64(path, quality, image_a.PixelFormat == PixelFormat.Format8bppIndexed, bmdata.Stride, bmdata.Width, bmdata.Height, bmdata.Scan0);
 				}
 				else
 				{
-					SaveAsJpeg(path, quality, image_a.PixelFormat == PixelFormat.Format8bppIndexed, bmdata.Stride, bmdata.Width, bmdata.Height, bmdata.Scan0);
+					saved = SaveAsJpeg(path, quality, image_a.PixelFormat == PixelFormat.Format8bppIndexed, bmdata.Stride, bmdata.Width, bmdata.Height, bmdata.Scan0);
 				}
 				image_a.UnlockBits(bmdata);
+				if (!saved)
+				{
+					throw new IOException();
+				}
 			}
 			else
 			{

@@ -84,7 +84,8 @@ namespace Zisui.Tests
 
             Control<ComboBox>("cmbFormat").SelectedIndex = (int)SaveFormat.Jpeg50;
             TestImages.PumpUntil(() => preview.Image != first);
-            Assert.Equal(ImageFormat.Jpeg, preview.Image.RawFormat);
+            // JPEG quality 50 shifts the colours at the red and blue edge, and the result stays usable.
+            Assert.NotEqual(((Bitmap)first).GetPixel(39, 20), ((Bitmap)preview.Image).GetPixel(39, 20));
 
             Image second = preview.Image;
             Control<RadioButton>("rdoRotate90").Checked = true;

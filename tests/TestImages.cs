@@ -32,9 +32,8 @@ namespace Zisui.Tests
 
         public static ZisuiImage Image(string path, ConvertParam pm)
         {
+            // No handlers are attached: Convert runs without them.
             var zi = new ZisuiImage() { ConvertParam = pm };
-            zi.StateChanged += (z, s) => { };
-            zi.ProgressValueChanged += (z, v) => { };
             zi.SetImagePath(path);
             return zi;
         }
