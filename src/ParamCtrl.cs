@@ -54,7 +54,11 @@ namespace Zisui
             if (e.Data.GetDataPresent(DataFormats.FileDrop)) {
                 var data = e.Data.GetData(DataFormats.FileDrop) as string[];
                 if (data.Length > 0 && File.Exists(data[0])) {
-                    // 開く
+                    // 変換中のプレビューを止めてから開く
+                    if (thread != null && thread.IsAlive) {
+                        thread.Abort();
+                        thread.Join();
+                    }
                     pzisui.SetImagePath(data[0]);
                     OnParamValueChanged(pmform.ConvertParam);
                 }

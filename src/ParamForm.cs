@@ -41,7 +41,8 @@ namespace Zisui
                     if(sender == txtOrgFolder) {
                         // Dropping a source sets the target to a "_copy" sibling, e.g.
                         // C:\scans\book gives C:\scans\_copy\book.
-                        txtDestFolder.Text = Path.GetDirectoryName(files[0]).TrimEnd(Path.DirectorySeparatorChar) +
+                        // A drive root has no parent, so "_copy" goes inside it, e.g. D:\ gives D:\_copy\.
+                        txtDestFolder.Text = (Path.GetDirectoryName(files[0]) ?? files[0]).TrimEnd(Path.DirectorySeparatorChar) +
                                                 Path.DirectorySeparatorChar + "_copy" + Path.DirectorySeparatorChar +
                                                 Path.GetFileName(files[0]);
                     }
@@ -51,18 +52,19 @@ namespace Zisui
 
         private void OnFolderClick(object sender, EventArgs e)
         {
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
-            if(dlg.ShowDialog() == DialogResult.Cancel) { return; }
-            string yen = Path.DirectorySeparatorChar.ToString();
-            string base_dir = dlg.SelectedPath.TrimEnd(Path.DirectorySeparatorChar) + yen;
-            if(sender==btnOrgFolder) {
-                txtOrgFolder.Text = base_dir;
-                // Unlike a drop, the browse button puts "_copy" inside the chosen folder, e.g.
-                // C:\scans\ gives C:\scans\_copy\.
-                base_dir = base_dir + "_copy" + yen;
-                txtDestFolder.Text = base_dir;
-            } else
-                txtDestFolder.Text = base_dir;
+            using(FolderBrowserDialog dlg = new FolderBrowserDialog()) {
+                if(dlg.ShowDialog() == DialogResult.Cancel) { return; }
+                string yen = Path.DirectorySeparatorChar.ToString();
+                string base_dir = dlg.SelectedPath.TrimEnd(Path.DirectorySeparatorChar) + yen;
+                if(sender==btnOrgFolder) {
+                    txtOrgFolder.Text = base_dir;
+                    // Unlike a drop, the browse button puts "_copy" inside the chosen folder, e.g.
+                    // C:\scans\ gives C:\scans\_copy\.
+                    base_dir = base_dir + "_copy" + yen;
+                    txtDestFolder.Text = base_dir;
+                } else
+                    txtDestFolder.Text = base_dir;
+            }
         }
 
         private void OnTrackValueChanged(object sender, EventArgs e)

@@ -181,6 +181,10 @@ namespace Zisui.Tests
 
             Assert.Equal(source, param.OrgFolder);
             Assert.Equal(Path.Combine(dir, "_copy", "book"), param.DestFolder);
+
+            string root = Path.GetPathRoot(dir);
+            Drop(Control<TextBox>("txtOrgFolder"), root);
+            Assert.Equal(Path.Combine(root, "_copy") + Path.DirectorySeparatorChar, param.DestFolder);
         }
     }
 }
