@@ -21,6 +21,8 @@ namespace Zisui
         private IntPtr handle;
         private ITaskbarList3 taskbar = null;
         private Thread thread = null;
+        // Parallel.ForEach の本体を実行中のスレッド。中止のときはこれらも止める
+        private List<Thread> workers = new List<Thread>();
 
         private System.ComponentModel.IContainer components = null;
         private Button btnCancel;
@@ -266,9 +268,9 @@ namespace Zisui
 
             try {
                 Parallel.ForEach(lst, po, data => {
+                    lock (workers) workers.Add(Thread.CurrentThread);
 
-                    // total is incremented by several parallel bodies without synchronisation.
-                    SetProgressVal(++total);
+                    SetProgressVal(Interlocked.Increment(ref total));
 
                     // 出力ファイルパスを作る
                     string fp  = data.path.Substring(cpod.org.Length);
@@ -292,47 +294,49 @@ namespace Zisui
                     // The extension is always replaced by the one for the chosen output format, e.g.
                     // "p.png" saved as Jpeg becomes "p.jpg".
                     dst = outdir + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(dst) + ext;
-                    Directory.CreateDirectory(outdir);
                             
                     // 処理開始
                     TaskData td = null;
                     ZisuiImage zi = null;
                     try {
-                        td = AppendList(Resources.img_Prog, string.Empty);
-                        zi = new ZisuiImage();
-                        zi.ConvertParam = cpod.pm;
-                        zi.Tag = td;
-                        zi.StateChanged += OnZisuiStateChanged;
-                        zi.ProgressValueChanged += OnZisuiProgChanged;
-                        zi.SetImagePath(data.path);
-                        zi.Convert(false);
-                        zi.SaveImage(dst);
-                        if (cpod.pm.timestamp) {
-                            File.SetCreationTime(dst, tm);
-                            File.SetLastWriteTime(dst, tm);
-                            File.SetLastAccessTime(dst, tm);
-                        }
-                        OnZisuiStateChanged(zi, ConvertState.Finish);
-                    } catch (NoNeedConvertionException) {
-
-                        // 補正の必要がない場合は拡張子だけをあわせて出力
-                        SaveFormat org = SaveFormat.Jpeg90;
-                        switch(Path.GetExtension(data.path).ToLower()) {
-                            case ".bmp":  org = SaveFormat.Bmp;  break;
-                            case ".png":  org = SaveFormat.Png;  break;
-                            case ".tif":
-                            case ".tiff": org = SaveFormat.Tiff; break;
-                        }
-                        if (org == cpod.pm.format || zi == null) {
-                            td.message = Path.GetFileName(data.path) + " : " + Resources.str_CopyFile;
-                            if (File.Exists(dst))
-                                File.Delete(dst);
-                            File.Copy(data.path, dst);
-                        }
-                        else {
+                        try {
+                            td = AppendList(Resources.img_Prog, string.Empty);
+                            Directory.CreateDirectory(outdir);
+                            zi = new ZisuiImage();
+                            zi.ConvertParam = cpod.pm;
+                            zi.Tag = td;
+                            zi.StateChanged += OnZisuiStateChanged;
+                            zi.ProgressValueChanged += OnZisuiProgChanged;
+                            zi.SetImagePath(data.path);
+                            zi.Convert(false);
                             zi.SaveImage(dst);
+                            if (cpod.pm.timestamp) {
+                                File.SetCreationTime(dst, tm);
+                                File.SetLastWriteTime(dst, tm);
+                                File.SetLastAccessTime(dst, tm);
+                            }
+                            OnZisuiStateChanged(zi, ConvertState.Finish);
+                        } catch (NoNeedConvertionException) {
+
+                            // 補正の必要がない場合は拡張子だけをあわせて出力
+                            SaveFormat org = SaveFormat.Jpeg90;
+                            switch(Path.GetExtension(data.path).ToLower()) {
+                                case ".bmp":  org = SaveFormat.Bmp;  break;
+                                case ".png":  org = SaveFormat.Png;  break;
+                                case ".tif":
+                                case ".tiff": org = SaveFormat.Tiff; break;
+                            }
+                            if (org == cpod.pm.format || zi == null) {
+                                td.message = Path.GetFileName(data.path) + " : " + Resources.str_CopyFile;
+                                if (File.Exists(dst))
+                                    File.Delete(dst);
+                                File.Copy(data.path, dst);
+                            }
+                            else {
+                                zi.SaveImage(dst);
+                            }
+                            OnZisuiStateChanged(zi, ConvertState.Finish);
                         }
-                        OnZisuiStateChanged(zi, ConvertState.Finish);
                     } catch (ThreadAbortException) {
                         // NOP
                     } catch (Exception e) {
@@ -343,9 +347,17 @@ namespace Zisui
                         }
                     }
                     lstTask.RefreshLine(td);
+                    lock (workers) workers.Remove(Thread.CurrentThread);
                 });
-            } catch (Exception e) when (e.InnerException is ThreadAbortException) {
+            } catch (Exception e) when (e is ThreadAbortException || e.InnerException is ThreadAbortException) {
                 // 中止: Mono wraps an abort that lands inside a loop body, which would otherwise end the program.
+                // The bodies still running on pool threads are aborted too.
+                lock (workers) {
+                    foreach (Thread t in workers)
+                        if (t != Thread.CurrentThread)
+                            t.Abort();
+                    workers.Clear();
+                }
                 return;
             }
 

@@ -103,6 +103,26 @@ namespace Zisui.Tests
             }
         }
 
+        [Fact]
+        public void WriteFailuresGetAnErrorLineAndTheRunGoesOn()
+        {
+            string org = MakeTree();
+            // Converted files go through the JPEG writer, unchanged ones through the copy branch.
+            foreach (var pm in new[] { ConvertParam.Default, TestImages.Plain() })
+            {
+                string dest = TestImages.NewFolder();
+                // b.jpg cannot be written over a folder, and the folder sub cannot be made over a file.
+                Directory.CreateDirectory(Path.Combine(dest, "b.jpg"));
+                File.WriteAllText(Path.Combine(dest, "sub"), "");
+
+                var lines = Run(pm, org, dest);
+
+                Assert.Contains("a.png : すべての処理が終わりました", lines);
+                Assert.Contains(lines, l => l.StartsWith("b.jpg : ") && !l.EndsWith("終わりました"));
+                Assert.Contains(lines, l => l.StartsWith("c.gif : ") && !l.EndsWith("終わりました"));
+            }
+        }
+
         /// <summary>The test host keeps running after an unhandled exception on a thread, where the
         /// program ends, so the cancel runs in a process of its own: this assembly's Main.</summary>
         [Fact]
@@ -139,7 +159,13 @@ namespace Zisui.Tests
 
                 Assert.True(param.Visible);
                 Assert.False(conv.Visible);
-                Assert.True(Directory.GetFiles(dest).Length < 40);
+                int written = Directory.GetFiles(dest).Length;
+                Assert.True(written < 40);
+                // Bodies on pool threads are stopped too, so no file is written after the cancel.
+                DateTime end = DateTime.Now.AddSeconds(1);
+                while (DateTime.Now < end)
+                    Application.DoEvents();
+                Assert.Equal(written, Directory.GetFiles(dest).Length);
             }
         }
     }
