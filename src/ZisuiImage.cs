@@ -66,10 +66,10 @@ namespace Zisui
 			tag = null;
 		}
 
-			/// <summary>
-			/// Set by SaveImage to the path actually written, after the extension is replaced.
-			/// </summary>
-			string output = string.Empty; 
+		/// <summary>
+		/// Set by SaveImage to the path actually written, after the extension is replaced.
+		/// </summary>
+		string output = string.Empty;
 
 		public ZisuiImage()
 		{
@@ -261,17 +261,17 @@ namespace Zisui
 		{
 			int mx = (int)x;
 			int my = (int)y;
-			double er = x - mx;
-			double eg = y - my;
+			double xr = x - mx;
+			double yr = y - my;
 
 			Color c00 = obits.GetColor(mx, my);
 			Color c01 = obits.GetColor(mx, my + 1);
 			Color c10 = obits.GetColor(mx + 1, my);
 			Color c11 = obits.GetColor(mx + 1, my + 1);
 
-			return Color.FromArgb(LinarPol(c00.R, c01.R, c10.R, c11.R, er, eg),
-				LinarPol(c00.G, c01.G, c10.G, c11.G, er, eg),
-				LinarPol(c00.B, c01.B, c10.B, c11.B, er, eg));
+			return Color.FromArgb(LinarPol(c00.R, c01.R, c10.R, c11.R, xr, yr),
+				LinarPol(c00.G, c01.G, c10.G, c11.G, xr, yr),
+				LinarPol(c00.B, c01.B, c10.B, c11.B, xr, yr));
 		}
 
 		/// <summary>
@@ -402,16 +402,16 @@ namespace Zisui
 						}
 						else
 						{
-							double lx = ((double)x * (double)ow) / (double)w;
-							double ly = ((double)y * (double)oh) / (double)h;
+							double lx = (double)x * ow / w;
+							double ly = (double)y * oh / h;
 							if (cp.algorithm == ReductAlgorithm.Bilinear)
 							{
 								c = ReductByLinear(bits, abits, lx, ly);
 							}
 							else
 							{
-								double hx = ((double)(x + 1) * (double)ow) / (double)w;
-								double hy = ((double)(y + 1) * (double)oh) / (double)h;
+								double hx = (double)(x + 1) * ow / w;
+								double hy = (double)(y + 1) * oh / h;
 								c = HiSmall(bits, abits, lx, ly, hx, hy);
 							}
 						}
@@ -485,7 +485,7 @@ namespace Zisui
 					try
 					{
 						b = (Bitmap)Bitmap.FromFile(path);
-						o = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, b.PixelFormat);
+						o = b.LockBits(new Rectangle(0, 0, b.Width, b.Height), ImageLockMode.ReadOnly, b.PixelFormat);
 						image_b = b;
 						odata = o;
 					}
@@ -526,7 +526,7 @@ namespace Zisui
 					contrast_table = new byte[256];
 					// Stretches the range [contrast, 255-contrast] to the full 0 to 255. Example:
 					// contrast 20 gives acl = 255/215, so 20 maps to 0 and 235 maps to 255.
-					double acl = 255.0 / (double)(255 - cp.contrast - cp.contrast);
+					double acl = 255.0 / (255 - cp.contrast - cp.contrast);
 					for (int i = 0; i < 256; i++)
 					{
 						double c = acl * (i - cp.contrast);
@@ -560,14 +560,14 @@ namespace Zisui
 					switch (cp.redtype)
 					{
 						case ReductionType.Horizon:
-							kj = (double)cp.redvalue / (double)image_b.Width;
+							kj = (double)cp.redvalue / image_b.Width;
 							break;
 						case ReductionType.Percent:
-							kj = (double)cp.redvalue / 100.0;
+							kj = cp.redvalue / 100.0;
 							break;
 						default:
 							// Example: height 1200 with a target of 480 gives kj = 0.4.
-							kj = (double)cp.redvalue / (double)image_b.Height;
+							kj = (double)cp.redvalue / image_b.Height;
 							break;
 					}
 
@@ -668,7 +668,7 @@ namespace Zisui
 
 		int GetJpegQuality(SaveFormat sf)
 		{
-			switch (cp.format)
+			switch (sf)
 			{
 				case SaveFormat.Jpeg90:
 					return 90;
@@ -703,8 +703,7 @@ namespace Zisui
 			StateChanged?.Invoke(this, ConvertState.CompressJpeg);
 
 			EncoderParameters ep = new EncoderParameters(1);
-			EncoderParameter eq = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
-			ep.Param[0] = eq;
+			ep.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);
 
 			ImageCodecInfo ici = null;
 			foreach (ImageCodecInfo i in ImageCodecInfo.GetImageEncoders())
@@ -733,7 +732,7 @@ namespace Zisui
 		{
 			get
 			{
-				return output; ;
+				return output;
 			}
 		}
 
