@@ -166,7 +166,7 @@ namespace Zisui
 		unsafe byte Get4bitPalette(byte* bits, int x, int y)
 		{
 			// Even x reads the high nibble and odd x reads the low nibble.
-			return (byte)((bits[y * row + (x >> 1)] >> (((byte)x & 1 ^ 1) << 2)) & 0x0f);
+			return (byte)((bits[y * row + (x >> 1)] >> ((x & 1 ^ 1) << 2)) & 0x0f);
 		}
 
 		unsafe byte Get8bitPalette(byte* bits, int x, int y)

@@ -69,8 +69,8 @@ namespace Zisui
 
             // Both roots end in exactly one separator, so org.Length can later be cut from each
             // file path to get its relative part, e.g. "C:\in\" + "a\p.jpg".
-            org = org.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-            dest = dest.TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            org = org.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            dest = dest.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
             thread = new Thread(new ParameterizedThreadStart(CreateThread));
             ConvParamOD o = new ConvParamOD(){
